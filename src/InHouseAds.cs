@@ -21,6 +21,8 @@ public class InHouseAds : MonoBehaviour
   // Use this for initialization
   void Awake()
   {
+    InHouseAds.Instance = this;
+    InHouseAds.OfferAccepted = PlayerPrefs.GetInt("InHouseAdOfferAccepted", 0) == 1;
   }
 
   // Update is called once per frame
@@ -38,6 +40,15 @@ public class InHouseAds : MonoBehaviour
 
   public static void ShowInHouseAds()
   {
+    if (!InHouseAds.Instance || (InHouseAds.OfferAccepted && InHouseAds.Instance.STOP_IF_CLICKED_ONCE))
+    {
+      return;
+    }
+    InHouseAds.ShowCounter++;
+    if (InHouseAds.ShowCounter % InHouseAds.Instance.SHOW_EVERY_NTH_TIME == 0)
+    {
+      InHouseAds.Instance.InHouseAdsCtn.SetActive(true);
+    }
   }
 
   public void InHouseAdsNoCallback()

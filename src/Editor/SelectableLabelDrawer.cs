@@ -1,0 +1,11 @@
+using UnityEditor;
+using UnityEngine;
+
+[CustomPropertyDrawer(typeof(SelectableLabelAttribute))]
+public class SelectableLabelDrawer : PropertyDrawer
+{
+    public override void OnGUI(Rect position, SerializedProperty property, GUIContent label)
+    {
+        EditorGUI.SelectableLabel(position, ((SelectableLabelAttribute)attribute).text);
+    }
+}
