@@ -243,7 +243,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.owner || !c.Waiting && !c.Step()) coroutines.Remove(c);
-			List<MonoBehaviour> live = Live().ToList();
+			List<MonoBehaviour> live = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 			foreach (MonoBehaviour b in live.Where(b => !b.started && b.enabled))
 			{
 				b.started = true;
@@ -253,9 +253,6 @@ namespace UnityEngine
 				Call(b, "Update");
 			Input.down.Clear();
 		}
-
-		static IEnumerable<MonoBehaviour> Live() =>
-			objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled);
 
 		static void Call(object target, string method) =>
 			target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, null);
