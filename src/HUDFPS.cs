@@ -26,10 +26,10 @@ public class HUDFPS : MonoBehaviour
 
   void Update()
   {
-    this.timeleft -= Time.deltaTime;
+    this.timeleft -= Time.unscaledDeltaTime;
     // Sums instantaneous frame rates, e.g. a 0.016 s frame at scale 1 adds 62.5. Shows 0 while
-    // time scale is 0.
-    this.accum += Time.timeScale / Time.deltaTime;
+    // time scale, and so frame delta, is 0.
+    this.accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
     ++this.frames;
 
     if ( this.timeleft <= 0.0 )

@@ -218,6 +218,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			Time.unscaledDeltaTime = 1 / 60f;
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
@@ -281,7 +282,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time, timeScale = 1;
+		public static float deltaTime, unscaledDeltaTime, time, timeScale = 1;
 		public static int frameCount;
 		public static readonly float fixedDeltaTime = 0.02f;
 	}
