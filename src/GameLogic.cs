@@ -238,7 +238,7 @@ public class GameLogic : MonoBehaviour
     {
       targetsAlive--;
       targetsKilled++;
-      Config.UpdatePlayerPref("Player_Killed_Targets", 1);
+      Config.UpdatePlayerPref(Config.PPKey_KilledTargets, 1);
 
       this.gameLogicUi.ShowIngameMessage("Killed Mobster!");
       RateGame.Show();
@@ -252,7 +252,7 @@ public class GameLogic : MonoBehaviour
     else
     {
       civiliansKilled++;
-      Config.UpdatePlayerPref("Player_Killed_Civilians", 1);
+      Config.UpdatePlayerPref(Config.PPKey_KilledCivilians, 1);
     }
   }
 
@@ -293,12 +293,12 @@ public class GameLogic : MonoBehaviour
         if (tag.Contains("StreetLight"))
         {
           trafficLightsHit++;
-          Config.UpdatePlayerPref("Player_HitTrafficLights", 1);
+          Config.UpdatePlayerPref(Config.PPKey_HitTrafficLights, 1);
         }
         else if (tag.Contains("TrashCan"))
         {
           trashCansHit++;
-          Config.UpdatePlayerPref("Player_HitTrashCans", 1);
+          Config.UpdatePlayerPref(Config.PPKey_HitTrashCans, 1);
         }
       }
     }

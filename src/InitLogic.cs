@@ -40,10 +40,10 @@ public class InitLogic : MonoBehaviour
     DOTween.Init(false, false);
 
     // load player stats
-    int iTargetsKilled = PlayerPrefs.GetInt("Player_Killed_Targets", 0);
-    int iCiviliansKilled = PlayerPrefs.GetInt("Player_Killed_Civilians", 0);
-    int iTrafficLightsHit = PlayerPrefs.GetInt("Player_HitTrafficLights", 0);
-    int iTrashCansHit = PlayerPrefs.GetInt("Player_HitTrashCans", 0);
+    int iTargetsKilled = PlayerPrefs.GetInt(Config.PPKey_KilledTargets, 0);
+    int iCiviliansKilled = PlayerPrefs.GetInt(Config.PPKey_KilledCivilians, 0);
+    int iTrafficLightsHit = PlayerPrefs.GetInt(Config.PPKey_HitTrafficLights, 0);
+    int iTrashCansHit = PlayerPrefs.GetInt(Config.PPKey_HitTrashCans, 0);
 
     // Each line starts with "\n", so the text begins with an empty line.
     string strStats = string.Format("\n<color=green>Killed {0} Targets</color>", iTargetsKilled);
