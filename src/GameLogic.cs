@@ -44,7 +44,7 @@ public class GameLogic : MonoBehaviour
   {
     get
     {
-      return (gameState == GameState.Playing ? true : false);
+      return gameState == GameState.Playing;
     }
   }
 
@@ -113,7 +113,7 @@ public class GameLogic : MonoBehaviour
       Vector3 pos = sp.gameObject.transform.position;
       Quaternion rot = sp.gameObject.transform.rotation;
 
-      GameObject target = Instantiate(targetPrefab) as GameObject;
+      GameObject target = Instantiate(targetPrefab);
       target.transform.position = pos;
       target.transform.rotation = rot;
 

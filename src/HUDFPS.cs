@@ -36,8 +36,7 @@ public class HUDFPS : MonoBehaviour
     {
       // Mean of the per-frame rates over the interval.
       float fps = this.accum / this.frames;
-      string format = string.Format( "{0} FPS", ( int ) fps );
-      this.guitext.text = format;
+      this.guitext.text = string.Format( "{0} FPS", ( int ) fps );
 
       this.timeleft = this.updateInterval;
       this.accum = 0.0f;
